@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.IO;
+using Microsoft.Xna.Framework;
 
 public class SaveEtLoad
 {
@@ -13,7 +14,7 @@ public class SaveEtLoad
     {
         List<Situation> ret = new List<Situation>();
         try {
-        BinaryReader br = new BinaryReader(File.OpenRead(AvDu.Inst.Content.RootDirectory + FILENAME));
+        BinaryReader br = new BinaryReader(TitleContainer.OpenStream(AvDu.Inst.Content.RootDirectory + FILENAME));
         // Fixed table lenght
         br.ReadInt32();
 

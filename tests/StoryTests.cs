@@ -1,0 +1,126 @@
+using System;
+using System.IO;
+using System.Linq;
+using KeyPad;
+using Microsoft.Xna.Framework.GamerServices;
+using Microsoft.Xna.Framework.Media;
+
+[Collection("Game")]
+public class StoryTests
+{
+    readonly GameFixture g;
+
+    public StoryTests(GameFixture fixture)
+    {
+        g = fixture;
+    }
+
+    GamePlayScreen NewGame(out MainMenuScreen menu)
+    {
+        menu = g.MainMenu();
+        g.Select(menu, 0);
+        return Assert.IsType<GamePlayScreen>(g.Top);
+    }
+
+    [Fact]
+    public void ChoicesLeadToTheirLinkedScenesAfterTheFade()
+    {
+        g.Do(() =>
+        {
+            GamePlayScreen play = NewGame(out _);
+            Assert.Equal(AvDu.SITNUM_DEBUT, GameFixture.Scene(play));
+            Assert.Equal("musique1", MediaPlayer.Queue.ActiveSong.Name);
+
+            g.Press(VirtualPad.B);
+            g.Frames(30);
+            Assert.Equal(0, GameFixture.Scene(play));
+            g.Frames(12);
+            Assert.Equal(2, GameFixture.Scene(play));
+
+            // Scene 2 has no X choice.
+            g.Press(VirtualPad.X);
+            g.Frames(42);
+            Assert.Equal(2, GameFixture.Scene(play));
+            g.Press(VirtualPad.A);
+            g.Frames(42);
+            Assert.Equal(3, GameFixture.Scene(play));
+        });
+    }
+
+    [Fact]
+    public void AOnAnEndingReturnsToTheMainMenu()
+    {
+        g.Do(() =>
+        {
+            GamePlayScreen play = NewGame(out MainMenuScreen menu);
+            g.Press(VirtualPad.Y);
+            g.Frames(42);
+            Assert.Equal(AvDu.SITNUM_DEATH, GameFixture.Scene(play));
+            g.Press(VirtualPad.A);
+            g.Frames(42);
+            Assert.Same(menu, g.Top);
+        });
+    }
+
+    [Fact]
+    public void TheDemoEndsOnTheBuyScreenWhereAShowsTheMessageAndBReturns()
+    {
+        g.Do(() =>
+        {
+            GamePlayScreen play = NewGame(out MainMenuScreen menu);
+            g.Press(VirtualPad.X);
+            g.Frames(42);
+            Assert.Equal(3, GameFixture.Scene(play));
+            g.PlayTo(AvDu.SITNUM_ENDOFDEMO);
+            BuyScreen buy = Assert.IsType<BuyScreen>(g.Top);
+
+            StringWriter console = new StringWriter();
+            TextWriter stdout = Console.Out;
+            Console.SetOut(console);
+            g.Press(VirtualPad.A);
+            Console.SetOut(stdout);
+            Assert.IsType<NoBuyRightsEcranAchatErrorMenuScreen>(g.Top);
+            Assert.Contains("Buy Privileges Required", console.ToString());
+            g.Frames(40);
+            Assert.Same(buy, g.Top);
+
+            g.Press(VirtualPad.B);
+            Assert.Same(menu, g.Top);
+        });
+    }
+
+    [Fact]
+    public void ProgressIsSavedOnReachingContinueAndTheEnd()
+    {
+        g.Do(() =>
+        {
+            MainMenuScreen menu = g.MainMenu();
+            g.Game.savedData.unlockedContinue = false;
+            g.Game.savedData.unlockedEndOfGame = false;
+            g.Select(menu, 0);
+            g.PlayTo(AvDu.SITNUM_ENDOFDEMO);
+            BuyScreen buy = Assert.IsType<BuyScreen>(g.Top);
+            Guide.IsTrialMode = false;
+            try
+            {
+                g.Frames(1);
+                Assert.DoesNotContain(buy, g.Screens);
+
+                g.PlayTo(AvDu.SITNUM_CONTINUE);
+                SavedData saved = new SavedData();
+                saved.Load();
+                Assert.True(saved.unlockedContinue);
+                Assert.False(saved.unlockedEndOfGame);
+
+                g.PlayTo(AvDu.SITNUM_ENDOFGAME);
+                saved = new SavedData();
+                saved.Load();
+                Assert.True(saved.unlockedEndOfGame);
+            }
+            finally
+            {
+                Guide.IsTrialMode = true;
+            }
+        });
+    }
+}

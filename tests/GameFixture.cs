@@ -79,6 +79,25 @@ public class GameFixture
     public void Press(int button) => Hold(button, 1);
 
     /// <summary>
+    /// Presses a choice in a scene and waits out the 40-frame fade.
+    /// </summary>
+    public void Choose(int button)
+    {
+        Press(button);
+        Frames(42);
+    }
+
+    public static string ConsoleOf(Action work)
+    {
+        StringWriter console = new StringWriter();
+        TextWriter stdout = Console.Out;
+        Console.SetOut(console);
+        try { work(); }
+        finally { Console.SetOut(stdout); }
+        return console.ToString();
+    }
+
+    /// <summary>
     /// Starts again from the intro screen, as AvDu.Initialize adds it, and goes through it and the
     /// adjust screen to the main menu.
     /// </summary>
@@ -118,10 +137,7 @@ public class GameFixture
     {
         GamePlayScreen play = Assert.IsType<GamePlayScreen>(Top);
         for (int i = 0; i < 200 && Scene(play) != scene; i++)
-        {
-            Press(VirtualPad.A);
-            Frames(42);
-        }
+            Choose(VirtualPad.A);
     }
 }
 

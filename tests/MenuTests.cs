@@ -1,5 +1,3 @@
-using System;
-using System.IO;
 using KeyPad;
 using Microsoft.Xna.Framework.GamerServices;
 
@@ -61,17 +59,13 @@ public class MenuTests
         g.Do(() =>
         {
             MainMenuScreen menu = g.MainMenu();
-            StringWriter console = new StringWriter();
-            TextWriter stdout = Console.Out;
-            Console.SetOut(console);
-            g.Select(menu, PURCHASE);
+            string console = GameFixture.ConsoleOf(() => g.Select(menu, PURCHASE));
             NoBuyRightsErrorMenuScreen message = Assert.IsType<NoBuyRightsErrorMenuScreen>(g.Top);
+            Assert.Contains("Buy priviledges required", console);
             // A popup: the menu below stays on, though without the focus.
             Assert.Equal(ScreenState.Active, menu.ScreenState);
             Assert.False(menu.IsActive);
             g.Frames(3);
-            Console.SetOut(stdout);
-            Assert.Contains("Buy priviledges required", console.ToString());
             Assert.Equal(ScreenState.TransitionOff, message.ScreenState);
 
             g.Frames(40);
@@ -125,8 +119,7 @@ public class MenuTests
             g.Select(extra, 0);
             Assert.Equal(AvDu.SITNUM_BONUS1_DEBUT, GameFixture.Scene(Assert.IsType<GamePlayScreen>(g.Top)));
             g.PlayTo(AvDu.SITNUM_BONUS1_FIN);
-            g.Press(VirtualPad.A);
-            g.Frames(42);
+            g.Choose(VirtualPad.A);
             Assert.Same(extra, g.Top);
             g.Select(extra, 1);
             Assert.Equal(AvDu.SITNUM_BONUS2_DEBUT, GameFixture.Scene(Assert.IsType<GamePlayScreen>(g.Top)));

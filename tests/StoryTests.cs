@@ -1,6 +1,3 @@
-using System;
-using System.IO;
-using System.Linq;
 using KeyPad;
 using Microsoft.Xna.Framework.GamerServices;
 using Microsoft.Xna.Framework.Media;
@@ -38,11 +35,9 @@ public class StoryTests
             Assert.Equal(2, GameFixture.Scene(play));
 
             // Scene 2 has no X choice.
-            g.Press(VirtualPad.X);
-            g.Frames(42);
+            g.Choose(VirtualPad.X);
             Assert.Equal(2, GameFixture.Scene(play));
-            g.Press(VirtualPad.A);
-            g.Frames(42);
+            g.Choose(VirtualPad.A);
             Assert.Equal(3, GameFixture.Scene(play));
         });
     }
@@ -53,11 +48,9 @@ public class StoryTests
         g.Do(() =>
         {
             GamePlayScreen play = NewGame(out MainMenuScreen menu);
-            g.Press(VirtualPad.Y);
-            g.Frames(42);
+            g.Choose(VirtualPad.Y);
             Assert.Equal(AvDu.SITNUM_DEATH, GameFixture.Scene(play));
-            g.Press(VirtualPad.A);
-            g.Frames(42);
+            g.Choose(VirtualPad.A);
             Assert.Same(menu, g.Top);
         });
     }
@@ -68,19 +61,14 @@ public class StoryTests
         g.Do(() =>
         {
             GamePlayScreen play = NewGame(out MainMenuScreen menu);
-            g.Press(VirtualPad.X);
-            g.Frames(42);
+            g.Choose(VirtualPad.X);
             Assert.Equal(3, GameFixture.Scene(play));
             g.PlayTo(AvDu.SITNUM_ENDOFDEMO);
             BuyScreen buy = Assert.IsType<BuyScreen>(g.Top);
 
-            StringWriter console = new StringWriter();
-            TextWriter stdout = Console.Out;
-            Console.SetOut(console);
-            g.Press(VirtualPad.A);
-            Console.SetOut(stdout);
+            string console = GameFixture.ConsoleOf(() => g.Press(VirtualPad.A));
             Assert.IsType<NoBuyRightsEcranAchatErrorMenuScreen>(g.Top);
-            Assert.Contains("Buy Privileges Required", console.ToString());
+            Assert.Contains("Buy Privileges Required", console);
             g.Frames(40);
             Assert.Same(buy, g.Top);
 

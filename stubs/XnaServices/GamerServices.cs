@@ -4,7 +4,6 @@
 using System;
 using System.Collections.Generic;
 using System.Runtime.CompilerServices;
-using System.Threading.Tasks;
 
 [assembly: InternalsVisibleTo("Tests")]
 
@@ -50,16 +49,12 @@ namespace Microsoft.Xna.Framework.GamerServices
             IEnumerable<string> buttons, int focusButton, MessageBoxIcon icon, AsyncCallback callback, object state)
         {
             Console.WriteLine(title + ": " + text);
-            TaskCompletionSource<int?> box = new TaskCompletionSource<int?>(state);
-            box.SetResult(focusButton);
-            if (callback != null)
-                callback(box.Task);
-            return box.Task;
+            return Completed.With<int?>(focusButton, callback, state);
         }
 
         public static int? EndShowMessageBox(IAsyncResult result)
         {
-            return ((Task<int?>)result).Result;
+            return Completed.Result<int?>(result);
         }
     }
 

@@ -3,7 +3,6 @@
 // the user's local application data folder.
 using System;
 using System.IO;
-using System.Threading.Tasks;
 
 namespace Microsoft.Xna.Framework.Storage
 {
@@ -19,12 +18,12 @@ namespace Microsoft.Xna.Framework.Storage
         /// </summary>
         public static IAsyncResult BeginShowSelector(AsyncCallback callback, object state)
         {
-            return Complete(new StorageDevice(), callback, state);
+            return Completed.With(new StorageDevice(), callback, state);
         }
 
         public static StorageDevice EndShowSelector(IAsyncResult result)
         {
-            return ((Task<StorageDevice>)result).Result;
+            return Completed.Result<StorageDevice>(result);
         }
 
         public IAsyncResult BeginOpenContainer(string displayName, AsyncCallback callback, object state)
@@ -32,21 +31,12 @@ namespace Microsoft.Xna.Framework.Storage
             string folder = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData,
                 Environment.SpecialFolderOption.Create), displayName);
             Directory.CreateDirectory(folder);
-            return Complete(new StorageContainer(folder), callback, state);
+            return Completed.With(new StorageContainer(folder), callback, state);
         }
 
         public StorageContainer EndOpenContainer(IAsyncResult result)
         {
-            return ((Task<StorageContainer>)result).Result;
-        }
-
-        static IAsyncResult Complete<T>(T value, AsyncCallback callback, object state)
-        {
-            TaskCompletionSource<T> done = new TaskCompletionSource<T>(state);
-            done.SetResult(value);
-            if (callback != null)
-                callback(done.Task);
-            return done.Task;
+            return Completed.Result<StorageContainer>(result);
         }
     }
 

@@ -66,13 +66,20 @@ public class GameFixture
             Game.RunOneFrame();
     }
 
+    /// <summary>
+    /// Sets a button of the virtual pad, seen by the next read of the pads.
+    /// </summary>
+    public static void Set(int button, bool down)
+    {
+        VirtualPad.SetButton(button, down);
+        VirtualPad.Update();
+    }
+
     public void Hold(int button, int frames)
     {
-        VirtualPad.SetButton(button, true);
-        VirtualPad.Update();
+        Set(button, true);
         Frames(frames);
-        VirtualPad.SetButton(button, false);
-        VirtualPad.Update();
+        Set(button, false);
         Frames(1);
     }
 

@@ -12,19 +12,13 @@ public class InputStateTests
         g = fixture;
     }
 
-    static void Set(int button, bool down)
-    {
-        VirtualPad.SetButton(button, down);
-        VirtualPad.Update();
-    }
-
     [Fact]
     public void PressesAreNewHeldOrRecentForTenFrames()
     {
         g.Do(() =>
         {
             InputState input = new InputState();
-            Set(VirtualPad.A, true);
+            GameFixture.Set(VirtualPad.A, true);
             input.Update();
             Assert.True(input.IsNewButtonPress(Buttons.A, PlayerIndex.One));
             input.Update();
@@ -33,7 +27,7 @@ public class InputStateTests
             // With no player given, only a new press counts.
             Assert.False(input.IsButtonPress(Buttons.A, null));
 
-            Set(VirtualPad.A, false);
+            GameFixture.Set(VirtualPad.A, false);
             for (int i = 0; i < 8; i++)
             {
                 input.Update();
@@ -74,28 +68,28 @@ public class InputStateTests
             input.Update();
             Assert.False(input.IsMenuSelect(null, out player));
 
-            Set(VirtualPad.A, true);
+            GameFixture.Set(VirtualPad.A, true);
             input.Update();
             Assert.True(input.IsMenuSelect(null, out player));
             Assert.Equal(PlayerIndex.One, player);
             Assert.False(input.IsMenuCancel(null, out player));
-            Set(VirtualPad.A, false);
+            GameFixture.Set(VirtualPad.A, false);
 
-            Set(VirtualPad.B, true);
+            GameFixture.Set(VirtualPad.B, true);
             input.Update();
             Assert.True(input.IsMenuCancel(PlayerIndex.One, out player));
-            Set(VirtualPad.B, false);
+            GameFixture.Set(VirtualPad.B, false);
 
-            Set(VirtualPad.DPadUp, true);
+            GameFixture.Set(VirtualPad.DPadUp, true);
             input.Update();
             Assert.True(input.IsMenuUp(PlayerIndex.One));
             Assert.False(input.IsMenuDown(PlayerIndex.One));
-            Set(VirtualPad.DPadUp, false);
+            GameFixture.Set(VirtualPad.DPadUp, false);
 
-            Set(VirtualPad.Start, true);
+            GameFixture.Set(VirtualPad.Start, true);
             input.Update();
             Assert.True(input.IsPauseGame(PlayerIndex.One));
-            Set(VirtualPad.Start, false);
+            GameFixture.Set(VirtualPad.Start, false);
         });
     }
 
@@ -105,7 +99,7 @@ public class InputStateTests
         g.Do(() =>
         {
             InputState input = new InputState();
-            Set(VirtualPad.A, true);
+            GameFixture.Set(VirtualPad.A, true);
             input.Update();
             input.Update();
             input.RemoveAllInputs();
@@ -115,7 +109,7 @@ public class InputStateTests
             input.Update();
             Assert.False(input.isFrozen);
             Assert.True(input.IsNewButtonPress(Buttons.A, PlayerIndex.One));
-            Set(VirtualPad.A, false);
+            GameFixture.Set(VirtualPad.A, false);
         });
     }
 
@@ -125,7 +119,7 @@ public class InputStateTests
         g.Do(() =>
         {
             InputState input = new InputState();
-            Set(VirtualPad.A, true);
+            GameFixture.Set(VirtualPad.A, true);
             input.Update();
             Assert.True(input.m_gamePadIsAcceptable[0]);
             Assert.False(input.m_gamePadIsAcceptable[1]);
@@ -134,7 +128,7 @@ public class InputStateTests
             Assert.False(input.IsButtonPress(Buttons.A, PlayerIndex.One));
             Assert.False(input.m_gamePadIsAcceptable[0]);
             Assert.True(input.m_gamePadWasAcceptable[0]);
-            Set(VirtualPad.A, false);
+            GameFixture.Set(VirtualPad.A, false);
         });
     }
 }

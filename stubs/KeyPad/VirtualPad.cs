@@ -50,7 +50,9 @@ namespace KeyPad
             int device = SDL_JoystickAttachVirtual(SDL_JOYSTICK_TYPE_GAMECONTROLLER, 6, 15, 0);
             byte[] guid = new byte[33];
             SDL_JoystickGetGUIDString(SDL_JoystickGetDeviceGUID(device), guid, guid.Length);
-            SDL_GameControllerAddMapping(System.Text.Encoding.ASCII.GetString(guid, 0, 32) + MAPPING);
+            // SDL 2.26 matches mappings with the GUID's CRC (characters 4 to 7) cleared.
+            string text = System.Text.Encoding.ASCII.GetString(guid, 0, 32);
+            SDL_GameControllerAddMapping(text.Substring(0, 4) + "0000" + text.Substring(8) + MAPPING);
             s_joystick = SDL_JoystickOpen(device);
         }
 

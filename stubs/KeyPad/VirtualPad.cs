@@ -11,7 +11,9 @@ namespace KeyPad
         const string SDL = "libSDL2-2.0.so.0";
         const uint SDL_INIT_JOYSTICK = 0x200;
         const uint SDL_INIT_GAMECONTROLLER = 0x2000;
-        const int SDL_JOYSTICK_TYPE_GAMECONTROLLER = 2;
+        // Not SDL's game controller type (1): SDL 2.32 maps that one itself, with triggers that rest
+        // half pressed, and MAPPING would not apply. A wheel gets no mapping of SDL's own.
+        const int SDL_JOYSTICK_TYPE_WHEEL = 2;
 
         // Button numbers follow the order of MAPPING.
         public const int A = 0, B = 1, X = 2, Y = 3, Back = 4, Start = 6;
@@ -47,7 +49,7 @@ namespace KeyPad
         public static void Attach()
         {
             SDL_Init(SDL_INIT_JOYSTICK | SDL_INIT_GAMECONTROLLER);
-            int device = SDL_JoystickAttachVirtual(SDL_JOYSTICK_TYPE_GAMECONTROLLER, 6, 15, 0);
+            int device = SDL_JoystickAttachVirtual(SDL_JOYSTICK_TYPE_WHEEL, 6, 15, 0);
             byte[] guid = new byte[33];
             SDL_JoystickGetGUIDString(SDL_JoystickGetDeviceGUID(device), guid, guid.Length);
             // SDL 2.26 matches mappings with the GUID's CRC (characters 4 to 7) cleared.

@@ -291,15 +291,17 @@ public class GamePlayScreen : GameScreen
 		{	
 			string animSeq = AvDu.Inst.Situations[m_sitNum].animationSequence;
 			int lgAnimSeq = animSeq.Length;
+			// An empty sequence shows the first frame.
 			if (lgAnimSeq == 0)
 			{
 				lgAnimSeq = 1;
+				animSeq = "1";
 			}
 			int length = lgAnimSeq * frameLength;
 			// Example: frameLength 10 and sequence "1213" loop over 40 frames; at frame 25 the
 			// position is 2, so frame '1' (row 0) is shown.
 			int curBufPos = (int)Math.Floor((float)(m_currentFrameNum % length) / (float)(frameLength));
-			// Each character is a 1-based frame digit; an empty sequence makes Substring fail.
+			// Each character is a 1-based frame digit.
 			int curFrame = int.Parse(animSeq.Substring(curBufPos, 1)) - 1;
 
 			AvDu.Inst.SpriteBatch.Draw(m_texNow.tex, new Rectangle(0, 0, 1280, 720), new Rectangle(0, 720 * curFrame, 1280, 720), Color.White);

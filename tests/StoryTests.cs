@@ -1,4 +1,5 @@
 using KeyPad;
+using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.GamerServices;
 using Microsoft.Xna.Framework.Media;
 
@@ -39,6 +40,28 @@ public class StoryTests
             Assert.Equal(2, GameFixture.Scene(play));
             g.Choose(VirtualPad.A);
             Assert.Equal(3, GameFixture.Scene(play));
+        });
+    }
+
+    [Fact]
+    public void AnAnimatedSceneWithNoSequenceIsDrawn()
+    {
+        g.Do(() =>
+        {
+            GamePlayScreen play = NewGame(out _);
+            g.Choose(VirtualPad.A);
+            Assert.Equal(1, GameFixture.Scene(play));
+            Situation scene = g.Game.Situations[1];
+            string sequence = scene.animationSequence;
+            scene.animationSequence = "";
+            try
+            {
+                play.Draw(new GameTime());
+            }
+            finally
+            {
+                scene.animationSequence = sequence;
+            }
         });
     }
 

@@ -170,6 +170,19 @@ public class GamePlayScreen : GameScreen
 		}
 	}
 
+	/// <summary>
+	/// Releases the scene and choice textures once the screen is removed.
+	/// </summary>
+	public override void UnloadContent()
+	{
+		m_texLast?.Unload();
+		m_texNow.Unload();
+		m_texX?.Unload();
+		m_texY?.Unload();
+		m_texA?.Unload();
+		m_texB?.Unload();
+	}
+
 	public override void Update(GameTime gameTime, InputState inputState, bool otherScreenHasFocus, bool coveredByOtherScreen)
 	{
 		base.Update(gameTime, inputState, otherScreenHasFocus, coveredByOtherScreen);

@@ -62,6 +62,13 @@ public class AdjustScreen : MenuScreen
 		ExitScreen();
 	}
 
+	/// <summary>
+	/// Empty override: this screen is alone on the stack, so cancel must not take it off.
+	/// </summary>
+	protected override void OnCancel(PlayerIndex playerIndex)
+	{
+	}
+
 	public override void Draw(GameTime gameTime)
 	{
 		AvDu.Inst.GraphicsDevice.Clear(Color.Black);

@@ -38,7 +38,7 @@ public abstract class MenuScreen : GameScreen
 
     /// <summary>
     /// Responds to user input, changing the selected entry and accepting
-    /// the menu.
+    /// or cancelling the menu.
     /// </summary>
     public override void HandleInput(InputState input)
     {
@@ -78,6 +78,10 @@ public abstract class MenuScreen : GameScreen
             // A disabled entry can still be highlighted, but pressing select on it does nothing.
             if (MenuEntries[selectedEntry].enabled)
                 OnSelectEntry(selectedEntry, playerIndex);
+        }
+        else if (input.IsMenuCancel(ControllingPlayer, out playerIndex))
+        {
+            OnCancel(playerIndex);
         }
     }
 

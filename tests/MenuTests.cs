@@ -111,6 +111,10 @@ public class MenuTests
             Assert.Same(extra, g.Top);
             g.Select(extra, 2);
             Assert.Same(menu, g.Top);
+            g.Frames(2);
+            g.Select(menu, EXTRA);
+            g.Press(VirtualPad.B);
+            Assert.Same(menu, g.Top);
 
             g.Game.savedData.unlockedEndOfGame = true;
             g.Frames(2);

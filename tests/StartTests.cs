@@ -58,6 +58,10 @@ public class StartTests
             Assert.Equal(0.90f, g.Game.currentZoom);
             g.Hold(VirtualPad.RightShoulder, 30);
             Assert.Equal(1f, g.Game.currentZoom);
+            // Cancel does not take off the one screen there is.
+            g.Press(VirtualPad.B);
+            g.Frames(40);
+            Assert.IsType<AdjustScreen>(Assert.Single(g.Screens));
 
             g.Press(VirtualPad.A);
             Assert.IsType<MainMenuScreen>(g.Top);

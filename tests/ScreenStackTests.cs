@@ -30,4 +30,27 @@ public class ScreenStackTests
             Assert.Same(credits, Assert.Single(g.Screens));
         });
     }
+
+    [Fact]
+    public void AScreenThatFailsInDrawLeavesTheSpriteBatchUsable()
+    {
+        g.Do(() =>
+        {
+            FailingScreen failing = new FailingScreen();
+            g.Game.ScreenManager.AddScreen(failing, PlayerIndex.One);
+            g.Frames(1);
+            g.Game.ScreenManager.RemoveScreen(failing);
+            g.Game.SpriteBatch.Begin();
+            g.Game.SpriteBatch.End();
+        });
+    }
+
+    class FailingScreen : GameScreen
+    {
+        public override void Draw(GameTime gameTime)
+        {
+            AvDu.Inst.SpriteBatch.Begin();
+            throw new System.InvalidOperationException();
+        }
+    }
 }

@@ -259,12 +259,12 @@ namespace Perdues_dans_les_étoiles
             // credits screen clears to black itself.
             GraphicsDevice.Clear(Color.CornflowerBlue);
             // Any exception from a screen's Draw is caught here, so that frame shows only what was
-            // drawn before the exception.
+            // drawn before the exception; a new SpriteBatch replaces one the screen left begun.
             try
             {
                 ScreenManager.Draw(gameTime);
             }
-            catch (Exception) { }
+            catch (Exception) { resetSpriteBatch(); }
             base.Draw(gameTime);
         }
 

@@ -40,17 +40,17 @@ public class AdjustScreen : MenuScreen
 			// Applied every frame while held: each step is 0.005, so going from 1 to the 0.90
 			// minimum takes 20 frames.
 			AvDu.Inst.currentZoom -= 0.005f;
-			if (AvDu.Inst.currentZoom < 0.90f)
+			if (AvDu.Inst.currentZoom < AvDu.MIN_ZOOM)
 			{
-				AvDu.Inst.currentZoom = 0.90f;
+				AvDu.Inst.currentZoom = AvDu.MIN_ZOOM;
 			}
 		}
 		if ((input.IsButtonPress(Buttons.RightShoulder, ControllingPlayer) || input.IsButtonPress(Buttons.RightTrigger, ControllingPlayer) || input.IsButtonPress(Buttons.LeftThumbstickRight, ControllingPlayer)) || input.IsButtonPress(Buttons.RightThumbstickRight, ControllingPlayer) || input.IsButtonPress(Buttons.DPadRight, ControllingPlayer))
 		{
 			AvDu.Inst.currentZoom += 0.005f;
-			if (AvDu.Inst.currentZoom > 1)
+			if (AvDu.Inst.currentZoom > AvDu.MAX_ZOOM)
 			{
-				AvDu.Inst.currentZoom = 1;
+				AvDu.Inst.currentZoom = AvDu.MAX_ZOOM;
 			}
 		}
 	}

@@ -84,12 +84,12 @@ class ExtraMenuScreen : MenuScreen
 
     void girlsOfNPMenuEntrySelected(object sender, PlayerIndexEventArgs e)
     {
-        ScreenManager.AddScreen(new GamePlayScreen(115, e.PlayerIndex), e.PlayerIndex);
+        ScreenManager.AddScreen(new GamePlayScreen(AvDu.SITNUM_BONUS1_DEBUT, e.PlayerIndex), e.PlayerIndex);
     }
 
     void shawlisFantasyMenuEntrySelected(object sender, PlayerIndexEventArgs e)
     {
-        ScreenManager.AddScreen(new GamePlayScreen(126, e.PlayerIndex), e.PlayerIndex);
+        ScreenManager.AddScreen(new GamePlayScreen(AvDu.SITNUM_BONUS2_DEBUT, e.PlayerIndex), e.PlayerIndex);
     }
     void backEntrySelected(object sender, PlayerIndexEventArgs e)
     {

@@ -113,7 +113,7 @@ public class GamePlayScreen : GameScreen
 		m_texB = null;
 		
 		//force save all right after ending the game, even if the player chooses to quit on the results screen
-		if (m_sitNum == 114)
+		if (m_sitNum == AvDu.SITNUM_ENDOFGAME)
 		{
 			AvDu.Inst.savedData.unlockedEndOfGame = true;
 			AvDu.Inst.savedData.Save();
@@ -151,7 +151,7 @@ public class GamePlayScreen : GameScreen
 		}
 		
 		//SPECIAL TO UNLOCK CONTINUE AFTER REACHING ANY 3 FAMILY MEMBERS
-		if ((m_sitNum == 52))
+		if ((m_sitNum == AvDu.SITNUM_CONTINUE))
 		{
 			if (!AvDu.Inst.savedData.unlockedContinue)
 			{
@@ -211,7 +211,7 @@ public class GamePlayScreen : GameScreen
 		if (m_buttonPressFrameNum == -1)
 		{
 			// These scenes end play with A even when they have no A choice.
-			if (input.IsNewButtonPress(Buttons.A, m_playerIndex) && (m_texA != null || m_sitNum == 12  || m_sitNum == 99998 || m_sitNum == 114 || m_sitNum == 125 || m_sitNum == 128))
+			if (input.IsNewButtonPress(Buttons.A, m_playerIndex) && (m_texA != null || m_sitNum == AvDu.SITNUM_DEATH  || m_sitNum == AvDu.SITNUM_DEATH2 || m_sitNum == AvDu.SITNUM_ENDOFGAME || m_sitNum == AvDu.SITNUM_BONUS1_FIN || m_sitNum == AvDu.SITNUM_BONUS2_FIN))
 			{
 				m_buttonPressed = Buttons.A;
 				m_buttonPressFrameNum = m_currentFrameNum;
@@ -237,7 +237,7 @@ public class GamePlayScreen : GameScreen
 			// The scene changes only once the fade to black has run for FADE_LENGTH frames.
 			if (m_currentFrameNum - m_buttonPressFrameNum >= FADE_LENGTH)
 			{
-				if (m_sitNum == 12 || m_sitNum == 99998 ||  m_sitNum == 114 || m_sitNum == 125 || m_sitNum == 128)
+				if (m_sitNum == AvDu.SITNUM_DEATH || m_sitNum == AvDu.SITNUM_DEATH2 ||  m_sitNum == AvDu.SITNUM_ENDOFGAME || m_sitNum == AvDu.SITNUM_BONUS1_FIN || m_sitNum == AvDu.SITNUM_BONUS2_FIN)
 				{
 					if (m_buttonPressed == Buttons.A)
 					{

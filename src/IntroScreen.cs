@@ -159,7 +159,7 @@ class IntroScreen : GameScreen
                 {
                     // Saves are opened by this container name, so changing it hides existing
                     // saves.
-                    m_openContainerRequestResult = AvDu.Inst.StorageDevice.BeginOpenContainer("Ninjas & Priestess", null, null);
+                    m_openContainerRequestResult = AvDu.Inst.StorageDevice.BeginOpenContainer(AvDu.CONTAINER_NAME, null, null);
                     m_containerOpenStarted = true;
                 }
                 else

@@ -113,12 +113,12 @@ class MainMenuScreen : MenuScreen
 
     void newGameMenuEntrySelected(object sender, PlayerIndexEventArgs e)
     {
-        ScreenManager.AddScreen(new GamePlayScreen(0, e.PlayerIndex), e.PlayerIndex);
+        ScreenManager.AddScreen(new GamePlayScreen(AvDu.SITNUM_DEBUT, e.PlayerIndex), e.PlayerIndex);
     }
 
     void continuMenuEntrySelected(object sender, PlayerIndexEventArgs e)
     {
-        ScreenManager.AddScreen(new GamePlayScreen(52, e.PlayerIndex), e.PlayerIndex);
+        ScreenManager.AddScreen(new GamePlayScreen(AvDu.SITNUM_CONTINUE, e.PlayerIndex), e.PlayerIndex);
     }
 
     void bestiaryMenuEntrySelected(object sender, PlayerIndexEventArgs e)

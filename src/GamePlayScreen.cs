@@ -294,7 +294,7 @@ public class GamePlayScreen : GameScreen
 
 		// Animations are stacked vertically as 1280x720 frames; a 2160-pixel-high texture gives 3
 		// frames.
-		int nbFrames = (int)(m_texNow.tex.Height / 720);
+		int nbFrames = m_texNow.tex.Height / 720;
 
 		if (nbFrames == 1)
 		{
@@ -313,7 +313,7 @@ public class GamePlayScreen : GameScreen
 			int length = lgAnimSeq * frameLength;
 			// Example: frameLength 10 and sequence "1213" loop over 40 frames; at frame 25 the
 			// position is 2, so frame '1' (row 0) is shown.
-			int curBufPos = (int)Math.Floor((float)(m_currentFrameNum % length) / (float)(frameLength));
+			int curBufPos = (int)Math.Floor((float)(m_currentFrameNum % length) / frameLength);
 			// Each character is a 1-based frame digit.
 			int curFrame = int.Parse(animSeq.Substring(curBufPos, 1)) - 1;
 

@@ -221,10 +221,8 @@ class IntroScreen : GameScreen
     /// </summary>
     public override void Draw(GameTime gameTime)
     {
-        double xx = (gameTime.TotalGameTime.TotalMilliseconds - m_timeOfWarningPass) / 1000.0; 
         AvDu.Inst.GraphicsDevice.Clear(Color.Black);
-        SpriteBatch sb = AvDu.Inst.SpriteBatch;
-        sb.Begin();
+        AvDu.Inst.SpriteBatch.Begin();
         AvDu.Inst.SpriteBatch.Draw(AvDu.Inst.texIntro, AvDu.Inst.getDestRect(), Color.White);
         AvDu.Inst.SpriteBatch.End();
         // On veut éviter une boucle à 60Hz qui ferait du spamming pendant une grosse pause. Pendant les écrans de chargement, il gèle tout l'ordi.

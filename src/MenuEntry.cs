@@ -102,11 +102,6 @@ public class MenuEntry
 		if (isSelected)
 		{
 			//Affichage de la feuille de fougère animée
-			double time = gameTime.TotalGameTime.TotalSeconds;
-
-			// Ranges 0 to 2.
-			float pulsate = (float)Math.Sin(time * 6) + 1;
-
 			Texture2D texToDisplay = AvDu.Inst.texMenuFee1;
 			// Switches image every 5 updates: updates 0-4 use the second image, 5-9 the first, and
 			// so on.

@@ -165,8 +165,6 @@ namespace Perdues_dans_les_étoiles
             m_spriteBatch = new SpriteBatch(GraphicsDevice);
 
             ScreenManager = new ScreenManager();
-            m_situations = SaveEtLoad.Load();
-            ContentManager content = new ContentManager(AvDu.Inst.Services, "Content");
 
             //Chargement des textures
             ContentManager cm = new ContentManager(AvDu.Inst.Services, "Content");
